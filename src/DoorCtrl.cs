@@ -142,7 +142,7 @@ public class DoorCtrl : MonoBehaviour {
 	public void ClearDoor()
 	{
 		Debug.Log("Clear Animation");
-		iTween.ScaleTo(doorClear,iTween.Hash("x",3, "Y",3,"time",1,"easetype",iTween.EaseType.easeInCirc));
+		iTween.ScaleTo(doorClear,iTween.Hash("x",3, "y",3,"time",1,"easetype",iTween.EaseType.easeInCirc));
 		iTween.RotateBy(doorClear,iTween.Hash("z",1, "time",1,"easetype",iTween.EaseType.linear));
 		iTween.FadeTo(doorClear,iTween.Hash("alpha",0, "time",1,"easetype",iTween.EaseType.linear));
 	}

@@ -108,7 +108,10 @@ public class GameManager : MonoBehaviour {
 	}
 	public bool IsActiveChapter(string chapterNum)	//chapter별 해금상태 체크
 	{
-		return true;
+		if(CryptoPlayerPrefs.GetInt("chapter"+chapterNum) == (int)GlobalValues.intvalue.INT1)
+			return true;
+		
+		return false;
 	}
 
 	public void Save_PlayChapter(int chapterNum) //가장 최근에 play한 챕터저장.

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 
 using sqlitekit;
-using UtilsForProject;
 
 public class PlayData : MonoBehaviour
 {

@@ -1,0 +1,11 @@
+// Replacement for the CryptoPlayerPrefs library: the same calls over the PlayerPrefs stand-in,
+// without its cipher.
+using UnityEngine;
+
+public static class CryptoPlayerPrefs
+{
+	public static int GetInt(string key) { return PlayerPrefs.GetInt(key); }
+	public static void SetInt(string key, int value) { PlayerPrefs.SetInt(key, value); }
+	public static string GetString(string key) { return PlayerPrefs.GetString(key); }
+	public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
+}
