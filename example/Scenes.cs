@@ -166,7 +166,8 @@ public static class Scenes
 		control.touchSfx = Asset<AudioClip>("control_touch");
 
 		Make<PlayManager>("PlayManager").data = data;
-		Make<UI_Manager>("UI_Manager").itemDetailButton = Make("ItemDetailButton", GameObject.Find("UI_Manager"));
+		UI_Manager ui = Make<UI_Manager>("UI_Manager");
+		ui.itemDetailButton = Make("ItemDetailButton", ui.gameObject);
 		Make<ObjectSetCollider>("ObjectSetCollider").data = data;
 		PlayEvent playEvent = touch.playEvent = Make<PlayEvent>("PlayEvent");
 		playEvent.data = data;
@@ -189,8 +190,9 @@ public static class Scenes
 	{
 		MainCamera(0, 0, -10);
 		Make("cameraPos", Make("laptop", null, 0, 0, 5), 0, 1, -2);
-		Make<DetailView>("DetailCamera").gameObject.AddComponent<Camera>();
-		GameObject.Find("DetailCamera").transform.position = new Vector3(0, 3, -6);
+		GameObject detail = Make("DetailCamera", null, 0, 3, -6);
+		detail.AddComponent<Camera>();
+		detail.AddComponent<DetailView>();
 		GameObject orbit = Make("OrbitCamera", null, 0, 0, -5);
 		orbit.AddComponent<Camera>();
 		orbit.AddComponent<CameraOrbit>().target = Make("OrbitTarget").transform;

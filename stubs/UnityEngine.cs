@@ -125,9 +125,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public Renderer renderer { get { return gameObject.renderer; } }
 		public Camera camera { get { return gameObject.camera; } }
 	}
 
@@ -220,8 +217,6 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name); }
 		public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position, Vector3.up); }
 	}
