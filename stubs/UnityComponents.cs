@@ -84,12 +84,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying;
-		public int plays;
-		public void Play(bool withChildren = true)
-		{
-			isPlaying = true;
-			plays++;
-		}
+		public void Play(bool withChildren = true) { isPlaying = true; }
 	}
 
 	/// <summary>A device stand-in: remembers what it played.</summary>

@@ -308,7 +308,7 @@ namespace UnityEngine
 			if (type == null)
 				type = extension == ".prefab" ? typeof(GameObject) : extension == ".anim" ? typeof(AnimationClip) : extension == ".asset" ? typeof(LightProbes) : typeof(Texture2D);
 			if (type == typeof(GameObject)) return new GameObject(name, true);
-			Object asset = (Object)Activator.CreateInstance(type == typeof(Texture) ? typeof(Texture2D) : type);
+			Object asset = (Object)Activator.CreateInstance(type);
 			asset.name = name;
 			return asset;
 		}
