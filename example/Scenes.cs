@@ -80,7 +80,7 @@ public static class Scenes
 		menu.chapterButtons = new Menu_ChapterButton[10];
 		for (int n = 1; n <= 10; n++)
 		{
-			Menu_ChapterButton button = Make<Menu_ChapterButton>("Chapter" + n);
+			Menu_ChapterButton button = Make("Chapter" + n, null, (n - 1) * 3).AddComponent<Menu_ChapterButton>();
 			button.chapterActive = Hidden(Make("Active", button.gameObject));
 			button.chapterLock = Make("Lock", button.gameObject);
 			button.lockObj = Make("LockObj", button.chapterLock);

@@ -70,8 +70,8 @@ public class CameraOrbit : MonoBehaviour
 		currentRotation = transform.rotation;
 		desiredRotation = transform.rotation;
 		
-		xDeg = Vector3.Angle(Vector3.right, transform.right );
-		yDeg = Vector3.Angle(Vector3.up, transform.up );
+		xDeg = transform.eulerAngles.y;
+		yDeg = Mathf.DeltaAngle(0, transform.eulerAngles.x);
 	}
 	
 	void Update () 
@@ -96,6 +96,7 @@ public class CameraOrbit : MonoBehaviour
 				Touch touchTwo = Input.GetTouch(1);
 			
 				curDist = Vector2.Distance(touchOne.position, touchTwo.position);
+				lastDist = Vector2.Distance(touchOne.position - touchOne.deltaPosition, touchTwo.position - touchTwo.deltaPosition);
 			
 				if(curDist > lastDist) //zoom in
 				{

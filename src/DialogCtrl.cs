@@ -42,7 +42,7 @@ public class DialogCtrl : MonoBehaviour {
 			return;
 		}
 
-		mySprite.atlas.name = atlasName;
+		mySprite.atlas = Resources.Load("Atlas/" + atlasName, typeof(UIAtlas)) as UIAtlas;
 		mySprite.spriteName = spriteName;
 		
 		if(!mySprite.gameObject.activeInHierarchy)

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The first line is a header. The first character of each line is a one-digit scene number, and
-/// lines starting with ',' inherit the previous one. There can be no empty lines, including at the
-/// end.
+/// lines starting with ',' inherit the previous one. Empty lines are skipped.
 /// </summary>
 public class DialogLoad  {
 
@@ -18,7 +17,7 @@ public class DialogLoad  {
 		string _temp;
 		_temp = data.text;
 
-		string[] datas = _temp.Split ('\n');
+		string[] datas = _temp.Split (new char[]{'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 
 		string myIndex = string.Empty;
 		for (int i = 1; i < datas.Length ; i++)

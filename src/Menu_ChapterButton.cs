@@ -28,7 +28,7 @@ public class Menu_ChapterButton : MonoBehaviour
 		chapterActive.SetActive(true);
 		chapterLock.SetActive(false);
 
-		cube.transform.position = new Vector3(0f, -0.05f, 0f);
+		cube.transform.localPosition = new Vector3(0f, -0.05f, 0f);
 
 		CubeAni_On();
 	}

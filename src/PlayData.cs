@@ -118,7 +118,7 @@ public class PlayData : MonoBehaviour
 		List<string[]> initList = new List<string[]>();
 		
 		string srcText = txtFile.text;
-		string[] strList = srcText.Split(new char[]{('\n')});
+		string[] strList = srcText.Split(new char[]{('\n')}, StringSplitOptions.RemoveEmptyEntries);
 		
 		for (int i = 0; i < strList.Length; i++)
 		{
@@ -272,6 +272,7 @@ public class PlayData : MonoBehaviour
 			trophyInfo [2] = query.GetInteger ("silver");
 			trophyInfo [3] = query.GetInteger ("bronze");
 		}
+		query.Release ();
 	}
 
 	void SetItemInfo (SQLiteDB db)
@@ -300,6 +301,7 @@ public class PlayData : MonoBehaviour
 			}
 			initList0.Add (tmplist);
 		}
+		query.Release ();
 		
 		
 		itemInfo = new string[initList0.Count, 2];
@@ -343,6 +345,7 @@ public class PlayData : MonoBehaviour
 			}
 			initList.Add (tmplist);
 		}
+		query.Release ();
 		
 		stateInfo = new string[initList.Count, 5];
 		for (int j = 0; j < stateInfo.GetLength(0); j++) {
@@ -428,6 +431,7 @@ public class PlayData : MonoBehaviour
 			}
 			initList.Add (tmplist);
 		}
+		query.Release ();
 		
 		eventInfo = new string[initList.Count, 6];
 		for (int j = 0; j < eventInfo.GetLength(0); j++) {
@@ -483,6 +487,7 @@ public class PlayData : MonoBehaviour
 		while (query.Step()) {
 			tmpLight.Add (query.GetInteger ("room"));
 		}
+		query.Release ();
 		foreach (int i in tmpLight) {
 			isRoomLightmaps [i] = true;
 		}
@@ -515,6 +520,7 @@ public class PlayData : MonoBehaviour
 			}
 			initList.Add (tmplist);
 		}
+		query.Release ();
 		
 		// Holders are named by room index. All 37 must exist before spawning, because column 2 of
 		// each object row selects its holder.

@@ -295,7 +295,7 @@ namespace UnityEngine
 	{
 		/// <summary>Reads Resources/ beside the program: .csv, .txt and .bytes give a TextAsset with the
 		/// file's text; any other file gives a blank asset of the asked type (by its extension when no
-		/// type is asked) named after the file; no file gives null.</summary>
+		/// type is asked; a component comes on a blank prefab) named after the file; no file gives null.</summary>
 		public static Object Load(string path, Type type = null)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
@@ -308,6 +308,7 @@ namespace UnityEngine
 			if (type == null)
 				type = extension == ".prefab" ? typeof(GameObject) : extension == ".anim" ? typeof(AnimationClip) : extension == ".asset" ? typeof(LightProbes) : typeof(Texture2D);
 			if (type == typeof(GameObject)) return new GameObject(name, true);
+			if (typeof(Component).IsAssignableFrom(type)) return new GameObject(name, true).AddComponent(type);
 			Object asset = (Object)Activator.CreateInstance(type);
 			asset.name = name;
 			return asset;

@@ -165,6 +165,8 @@ namespace UnityEngine
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Abs(float f) { return Math.Abs(f); }
+		/// <summary>The shortest signed turn from current to target, in -180..180.</summary>
+		public static float DeltaAngle(float current, float target) { float d = ((target - current) % 360 + 360) % 360; return d > 180 ? d - 360 : d; }
 	}
 
 	public enum Space { World, Self }

@@ -39,6 +39,12 @@ public class DetailTests
 		for (int i = 0; i < 200; i++) Game.Run("wheel -10");
 		Game.Run("wait 1");
 		Assert.Equal(20, Distance, 1);
+
+		// A camera turned left and up keeps its pose when it starts again.
+		Orbit.rotation = Quaternion.Euler(-20, -30, 0);
+		Game.Run("close OrbitCamera", "open OrbitCamera", "wait 1");
+		Assert.Equal(330, Orbit.eulerAngles.y, 0);
+		Assert.Equal(340, Orbit.eulerAngles.x, 0);
 	}
 
 	[Fact]

@@ -65,6 +65,7 @@ public class MenuTests
 		Assert.Equal("cube_chapter_3", open.cube.renderer.material.mainTexture.name);
 		Assert.True(open.chapterActive.activeSelf && !open.chapterLock.activeSelf);
 		Assert.True(open.cube.GetComponent<Animation>().isPlaying);
+		Assert.Equal(new Vector3(0, -0.05f, 0), open.cube.transform.localPosition);
 		Assert.True(locked.chapterLock.activeSelf && !locked.chapterActive.activeSelf);
 		Assert.False(locked.cube.GetComponent<Animation>().isPlaying);
 

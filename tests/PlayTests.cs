@@ -141,6 +141,7 @@ public class PlayTests
 		Game.Play();
 		Assert.Equal("Robot", Game.Text("Dialog/NameLabel"));
 		Assert.Equal("Atlas_Robot", Game.Get<UISprite>("Dialog/Portrait").atlas.name);
+		Assert.Equal("Atlas", Game.Get<UIAtlas>("Atlas").name);
 		Assert.True(Game.Text("Dialog/DialogLabel").Length < 20);
 		Game.Run("wait 1");
 		Assert.Equal("Welcome to the cube.", Game.Text("Dialog/DialogLabel"));
