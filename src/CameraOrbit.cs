@@ -113,8 +113,6 @@ public class CameraOrbit : MonoBehaviour
 						desiredDistance = originalDistance;
 					}
 				}
-
-				lastDist = curDist;
 			}
 		}
 
