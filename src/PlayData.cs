@@ -43,7 +43,6 @@ public class PlayData : MonoBehaviour
 	public bool isLoading = true;
 
 	private TextAsset txtFile;
-	private static Dictionary<string, int> gw;
 	string[] mapColums = { "RoomNumber", "RoomPosition", "RoomState", "DoorNorth", "DoorSouth", "DoorEast", "DoorWest", "HaveKey", "Texture" };
 
 	/// <summary>
@@ -62,8 +61,8 @@ public class PlayData : MonoBehaviour
 		} else {
 			playStatge = GameManager.Instance.myStage;
 		}
-		StartCoroutine ((base.gameObject.GetComponent ("sqlitekitDBLoad") as sqlitekitDBLoad).LoadDatabase ("map", new CallbackLoadDatabase (SetMapInfo)));
-		StartCoroutine ((base.gameObject.GetComponent ("sqlitekitDBLoad") as sqlitekitDBLoad).LoadDatabase ("room", new CallbackLoadDatabase (LoadRoomInfo)));
+		StartCoroutine ((gameObject.GetComponent ("sqlitekitDBLoad") as sqlitekitDBLoad).LoadDatabase ("map", new CallbackLoadDatabase (SetMapInfo)));
+		StartCoroutine ((gameObject.GetComponent ("sqlitekitDBLoad") as sqlitekitDBLoad).LoadDatabase ("room", new CallbackLoadDatabase (LoadRoomInfo)));
 		
 		if (GameObject.Find ("Manager_Game")) {
 			if (GameManager.Instance.LoadLanguage () == "Korean") {
@@ -707,18 +706,18 @@ public class PlayData : MonoBehaviour
 		if (isRoomLightmaps [playerRoomId]) {
 			
 			lightmapdata [0].lightmapFar = (Texture2D)Resources.Load ("LightMaps/Stage" + playStatge + "/Room" + playerRoomId + "/LightmapFar-0", typeof(Texture2D));
-			LightmapSettings.lightProbes = (LightProbes)Resources.Load ("LightMaps/Stage" + playStatge + "/Room" + playerRoomId + "/LightProbes", typeof(LightProbes)) as LightProbes;
+			LightmapSettings.lightProbes = (LightProbes)Resources.Load ("LightMaps/Stage" + playStatge + "/Room" + playerRoomId + "/LightProbes", typeof(LightProbes));
 			
 		} else {
 			if (GameManager.Instance.myChapter == 1) {
 				lightmapdata [0].lightmapFar = (Texture2D)Resources.Load ("LightMaps/Common1/LightmapFar-0", typeof(Texture2D));
-				LightmapSettings.lightProbes = (LightProbes)Resources.Load ("LightMaps/Common1/LightProbes", typeof(LightProbes)) as LightProbes;
+				LightmapSettings.lightProbes = (LightProbes)Resources.Load ("LightMaps/Common1/LightProbes", typeof(LightProbes));
 			} else if (GameManager.Instance.myChapter == 2) {
 				lightmapdata [0].lightmapFar = (Texture2D)Resources.Load ("LightMaps/Common2/LightmapFar-0", typeof(Texture2D));
-				LightmapSettings.lightProbes = (LightProbes)Resources.Load ("LightMaps/Common2/LightProbes", typeof(LightProbes)) as LightProbes;
+				LightmapSettings.lightProbes = (LightProbes)Resources.Load ("LightMaps/Common2/LightProbes", typeof(LightProbes));
 			} else if (GameManager.Instance.myChapter == 3) {
 				lightmapdata [0].lightmapFar = (Texture2D)Resources.Load ("LightMaps/Common3/LightmapFar-0", typeof(Texture2D));
-				LightmapSettings.lightProbes = (LightProbes)Resources.Load ("LightMaps/Common3/LightProbes", typeof(LightProbes)) as LightProbes;
+				LightmapSettings.lightProbes = (LightProbes)Resources.Load ("LightMaps/Common3/LightProbes", typeof(LightProbes));
 			}
 			
 		}
