@@ -276,7 +276,7 @@ public class PlayData : MonoBehaviour
 
 	void SetItemInfo (SQLiteDB db)
 	{
-		List<string[]> initList0 = new List<string[]> ();
+		List<string[]> initList = new List<string[]> ();
 		
 		// itemInfo keeps column 0 (the item id) and column 4 (the item name) of each row.
 		string queryString = "SELECT * FROM ItemList WHERE stage = " + playStatge;
@@ -298,15 +298,15 @@ public class PlayData : MonoBehaviour
                     tmplist[i] = query.GetDouble(query.Names[i]).ToString();
                 }
 			}
-			initList0.Add (tmplist);
+			initList.Add (tmplist);
 		}
 		query.Release ();
 		
 		
-		itemInfo = new string[initList0.Count, 2];
+		itemInfo = new string[initList.Count, 2];
 		for (int j = 0; j < itemInfo.GetLength(0); j++) {
-			itemInfo [j, 0] = initList0 [j] [0];
-			itemInfo [j, 1] = initList0 [j] [4];
+			itemInfo [j, 0] = initList [j] [0];
+			itemInfo [j, 1] = initList [j] [4];
 		}
 	}
 
@@ -553,9 +553,9 @@ public class PlayData : MonoBehaviour
 			if (!go.GetComponent<SetObject> ())
 				go.AddComponent<SetObject> ();
 			
-			SetObject SetObject = go.GetComponent<SetObject> ();
-			SetObject.id = initList [i] [0];
-			SetObject.type = initList [i] [3];
+			SetObject setObject = go.GetComponent<SetObject> ();
+			setObject.id = initList [i] [0];
+			setObject.type = initList [i] [3];
 			
 			// Only "0" and "1" are acted on. For any other value, isActive keeps the prefab's own
 			// value.
@@ -568,20 +568,20 @@ public class PlayData : MonoBehaviour
 			}
 			
 			if (initList [i] [12] == "0") {
-				if (SetObject.obj.GetComponent<MeshCollider> ()) {
-					SetObject.obj.GetComponent<MeshCollider> ().enabled = false;
-				} else if (SetObject.obj.GetComponent<BoxCollider> ()) {
-					SetObject.obj.GetComponent<BoxCollider> ().enabled = false;
+				if (setObject.obj.GetComponent<MeshCollider> ()) {
+					setObject.obj.GetComponent<MeshCollider> ().enabled = false;
+				} else if (setObject.obj.GetComponent<BoxCollider> ()) {
+					setObject.obj.GetComponent<BoxCollider> ().enabled = false;
 				}
 			}
 			if (initList [i] [13] == "1") {
-				SetObject.isTouch = true;
+				setObject.isTouch = true;
 			}
 			if (initList [i] [14] == "1") {
-				SetObject.isCameraHide = true;
+				setObject.isCameraHide = true;
 			}
 			
-			SetObjectState (SetObject);
+			SetObjectState (setObject);
 			
 			allObjects [i] = go;
 		}
