@@ -120,9 +120,7 @@ public class GameManager : MonoBehaviour {
 	}
 	public int Load_PlayChapter()	//가장 최근 play한 chapter
 	{
-		int readInt = CryptoPlayerPrefs.GetInt("playChapter");
-		
-		return readInt;
+		return CryptoPlayerPrefs.GetInt("playChapter");
 	}
 
 
@@ -130,7 +128,7 @@ public class GameManager : MonoBehaviour {
 	public bool Load_IsOpenStage(string stageNum) //스테이지하나의 오픈여부 true면 오픈, flase면 비활성화
 	{
 		// Only a stored 1 counts as open.
-		if(CryptoPlayerPrefs.GetInt("stage"+stageNum) == 1)
+		if(CryptoPlayerPrefs.GetInt("stage"+stageNum) == (int)GlobalValues.intvalue.INT1)
 			return true;
 		
 		return false;
@@ -152,11 +150,7 @@ public class GameManager : MonoBehaviour {
 	}
 	public int LoadTrophy(int stageNum)	//스테이지별 스코어(트로피 저장하기)
 	{
-		int trophy = 0;
-		
-		trophy = CryptoPlayerPrefs.GetInt("stage"+stageNum+"trophy");
-		
-		return trophy;
+		return CryptoPlayerPrefs.GetInt("stage"+stageNum+"trophy");
 	}
 	
 	
@@ -167,9 +161,7 @@ public class GameManager : MonoBehaviour {
 	}
 	public string LoadLanguage() 	//언어 로드
 	{
-		string readString = CryptoPlayerPrefs.GetString("language");
-		
-		return readString;
+		return CryptoPlayerPrefs.GetString("language");
 	}
 	
 	public bool IsSfx()
