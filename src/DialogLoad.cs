@@ -14,10 +14,7 @@ public class DialogLoad  {
 	{
 		TextAsset data = (TextAsset) Resources.Load("DB/DialogData");
 		
-		string _temp;
-		_temp = data.text;
-
-		string[] datas = _temp.Split (new char[]{'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] datas = data.text.Split (new char[]{'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 
 		string myIndex = string.Empty;
 		for (int i = 1; i < datas.Length ; i++)
