@@ -44,7 +44,7 @@ public class CameraEffect : MonoBehaviour {
 	{
 		// Saved so MoveNext can snap back to this spot after the outward move; Clear also reuses
 		// its y.
-		myPos = new Vector3(transform.position.x, transform.position.y, transform.position.z) ;
+		myPos = transform.position;
 		
 		// Fade and move both take 1.5 s, so the screen is fully dark when MoveNext snaps the
 		// camera back.
